@@ -109,7 +109,7 @@ namespace Microsoft.Office.Interop.Excel
         {
           using (Stream to = copy.CreateEntry(entry.FullName).Open())
           {
-            if (entry.FullName == CustomPropertiesPart && m_customProperties != null)
+            if (entry.FullName == CustomPropertiesPart)
             {
               m_customProperties.Save(to, SaveOptions.DisableFormatting);
             }
