@@ -188,8 +188,7 @@ namespace oracle.adf.client.windows.excel.tools.publish
     {
         // 'copyright' symbol is not supported on Console if console runs on 
         // some specific encoding settings  
-        string encodedCopyright = "Copyright © 1997, 2011, Oracle and/or its affiliates. All rights reserved.".Replace("©","(C)");   
-        return encodedCopyright;
+        return "Copyright © 1997, 2011, Oracle and/or its affiliates. All rights reserved.".Replace("©","(C)");
     }
 
     #endregion Private Method
