@@ -45,14 +45,6 @@ namespace Microsoft.Office.Core
       }
     }
 
-    public object Value
-    {
-      get
-      {
-        return m_element.Value;
-      }
-    }
-
     public void Delete()
     {
       m_element.Remove();
